@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SC_BigGearInv : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Left-click check with no action yet.
+		if (Input.GetMouseButtonDown (0)) {
+		}
+	}
+}

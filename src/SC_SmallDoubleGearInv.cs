@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SC_SmallDoubleGearInv : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		// Left-click check with no action yet.
+		if (Input.GetMouseButtonDown (0)) {
+			
+		}
+	}
+}
