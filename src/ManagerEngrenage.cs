@@ -133,6 +133,8 @@ public class ManagerEngrenage : MonoBehaviour
         nbdgpe = 0;
         nbdpge = 0;
         GetChildEngr = true;
+        // Update only calls this with a higher child count when a piece was just placed.
+        bool NouvellePiece = NbChild > childrenM;
         // Rebuilding first makes list index i match child index i. The removals below rely on
         // that, because they pass transform.GetChild(childrenM - 1) to Remove.
         ReloadList();
@@ -839,6 +841,11 @@ public class ManagerEngrenage : MonoBehaviour
                 }
 
             }
+        }
+        // The accepted piece gets its effect at its own position.
+        if (NouvellePiece && GetChildEngr)
+        {
+            Instantiate(GoodEngrFx, positionLastEngre, GoodEngrFx.transform.rotation);
         }
         // childrenM is re-read because removals above changed the list. Destroyed gears are still
         // children until the frame ends, so this count can include them.
