@@ -41,6 +41,12 @@ namespace UnityEngine
             return go;
         }
 
+        // The live scene objects of that name, for the host to read back.
+        public static List<GameObject> Find(string name)
+        {
+            return objects.FindAll(go => go.name == name && Live(go));
+        }
+
         public static void PressMouseButton(int button)
         {
             Input.buttons.Add(button);
