@@ -133,7 +133,8 @@ public class ManagerEngrenage : MonoBehaviour
         nbdgpe = 0;
         nbdpge = 0;
         GetChildEngr = true;
-        // Update only calls this with a higher child count when a piece was just placed.
+        // NbChild is the count Update just read and childrenM the one of the last pass, so a
+        // higher count means a piece was just placed. At Start NbChild is still 0.
         bool NouvellePiece = NbChild > childrenM;
         // Rebuilding first makes list index i match child index i. The removals below rely on
         // that, because they pass transform.GetChild(childrenM - 1) to Remove.
