@@ -30,8 +30,7 @@ public static class Program
         Place("PetitE", new Vector3(3, 0, 2));
         Console.WriteLine("Objective gear turning: " + Scenes.Objective.GetComponent<RotateEngrenage>().enabled);
 
-        for (int i = 0; i < 1000 && !Scenes.LevelMenu.nextLevelButton.activeSelf; i++)
-            Engine.Frame();
+        Scenes.WaitForButtons();
         // The best score counts up for two seconds after the buttons show.
         Scenes.Frames(110);
         Console.WriteLine("Results: time " + Scenes.Level.TimeText.text + ", undos " + Scenes.Level.ReturnText.text + ", gears used " + Scenes.Level.GearsUseText.text

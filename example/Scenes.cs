@@ -178,7 +178,8 @@ public static class Scenes
         Background = background.AddComponent<ShaderPositionMouse>();
     }
 
-    static GameObject Preset(string tag, Vector3 position)
+    // Puts a gear on the board as test3 does.
+    public static GameObject Preset(string tag, Vector3 position)
     {
         GameObject gear = (GameObject)Object.Instantiate(Gears[tag], position, Quaternion.identity);
         gear.transform.parent = Board.transform;
@@ -198,6 +199,12 @@ public static class Scenes
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
+            Engine.Frame();
+    }
+
+    public static void WaitForButtons()
+    {
+        for (int i = 0; i < 1000 && !LevelMenu.nextLevelButton.activeSelf; i++)
             Engine.Frame();
     }
 

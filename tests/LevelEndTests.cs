@@ -19,7 +19,7 @@ public class LevelEndTests : LevelTest
         Scenes.Frames(30);
         Assert.Equal(Vector3.one, Scenes.EndPanel.transform.localScale);
 
-        WaitForButtons();
+        Scenes.WaitForButtons();
         Assert.True(Scenes.LevelMenu.retryButton.activeSelf);
         Assert.True(Scenes.LevelMenu.menuButton.activeSelf);
         Assert.Equal(1, Manager.objectiveSound.playCount);
@@ -52,7 +52,7 @@ public class LevelEndTests : LevelTest
         Scenes.Board.LastEngrenage();
         Scenes.Frames(3);
         Solve();
-        WaitForButtons();
+        Scenes.WaitForButtons();
         Scenes.Frames(110);
 
         Assert.Equal(490f, LastEvent().Value["Score"]);

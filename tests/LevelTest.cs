@@ -30,11 +30,10 @@ public abstract class LevelTest
         return Amplitude.Instance.events[Amplitude.Instance.events.Count - 1];
     }
 
-    // Puts a gear on the board the way test3 does, then lets the board check it.
+    // Puts a gear on the board, then lets the board check it.
     protected static GameObject Put(string tag, Vector3 position)
     {
-        GameObject gear = (GameObject)Object.Instantiate(Scenes.Gears[tag], position, Quaternion.identity);
-        gear.transform.parent = Scenes.Board.transform;
+        GameObject gear = Scenes.Preset(tag, position);
         Scenes.Frames(3);
         return gear;
     }
@@ -47,11 +46,5 @@ public abstract class LevelTest
         Scenes.Level.SwapCam();
         Scenes.Frames(60);
         Scenes.Drag("PetitE", new Vector3(3, 0, 2));
-    }
-
-    protected static void WaitForButtons()
-    {
-        for (int i = 0; i < 1000 && !Scenes.LevelMenu.nextLevelButton.activeSelf; i++)
-            Engine.Frame();
     }
 }

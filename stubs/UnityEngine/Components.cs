@@ -26,8 +26,11 @@ namespace UnityEngine
             get
             {
                 foreach (GameObject go in Engine.objects)
-                    if (go.tag == "MainCamera" && Engine.Live(go) && go.GetComponent<Camera>() != null && go.GetComponent<Camera>().enabled)
-                        return go.GetComponent<Camera>();
+                {
+                    Camera camera = go.GetComponent<Camera>();
+                    if (go.tag == "MainCamera" && camera != null && camera.enabled && Engine.Live(go))
+                        return camera;
+                }
                 return null;
             }
         }

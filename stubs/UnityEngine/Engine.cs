@@ -136,12 +136,13 @@ namespace UnityEngine
         // Active scene objects: not destroyed, not part of a prefab, active up the hierarchy.
         internal static bool Live(GameObject go)
         {
-            if (go.destroyed || Root(go).prefab)
+            if (go.destroyed)
                 return false;
-            for (Transform t = go.transform; t != null; t = t.parent)
+            Transform t = go.transform;
+            for (; t.parent != null; t = t.parent)
                 if (!t.gameObject.active)
                     return false;
-            return true;
+            return t.gameObject.active && !t.gameObject.prefab;
         }
 
         static bool Runs(MonoBehaviour b)
