@@ -165,7 +165,7 @@ public class SC_GameManager : MonoBehaviour
         //if there is level after the load it or load level 0
         if (Application.loadedLevel < Application.levelCount - 1)
         {
-            PlayerPrefs.SetInt("LastLevel", Application.loadedLevel + 1);
+            PlayerPrefs.SetInt("LastLevel", Application.loadedLevel - 1);
             // The load finishes after this frame, so loadedLevel is still the old index. From
             // index 4 it loads 5 and logs PlayNextlvl 3 and LvlBefore 2.
             SceneManager.LoadScene(Application.loadedLevel + 1);

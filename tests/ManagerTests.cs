@@ -36,7 +36,9 @@ public class ManagerTests : LevelTest
         Scenes.Frames(2);
         Assert.Equal(3, Application.loadedLevel);
 
+        // Quitting before the next level starts still resumes there.
         Manager.LoadNextLevel();
+        Assert.Equal(2, PlayerPrefs.GetInt("LastLevel"));
         Scenes.Frames(2);
         Assert.Equal(4, Application.loadedLevel);
         Assert.Equal("NextLevel", LastEvent().Key);
