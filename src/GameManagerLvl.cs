@@ -116,12 +116,12 @@ public class GameManagerLvl : MonoBehaviour {
 	{
 
 		NbDeElem = ManagerTouch.GetComponent<ManagerEngrenage> ().EngrenageTotal (NbDeElem);
-		StartCoroutine(wait());
+		StartCoroutine(ShowResults());
 		
 	}
 
 
-	IEnumerator wait()
+	IEnumerator ShowResults()
 	{
 		ScoreloseByReturn = ReturnUseNb*DownScoreReturn;
 

@@ -14,7 +14,7 @@ public class ManagerEngrenage : MonoBehaviour
     /// True while the newest gear has not been removed during the current GetList pass.
     /// </summary>
     private bool GetChildEngr = true;
-    private bool test = true;
+    private bool UndoReady = true;
     private int NbChild;
     /// <summary>
     /// Child count seen at the last GetList. Update compares against it to detect a change.
@@ -877,11 +877,11 @@ public class ManagerEngrenage : MonoBehaviour
             childrenM = transform.childCount;
             if (InitializeNbChild < childrenM)
             {
-                // The test flag blocks re-entry while an undo is in progress. It is reset to true
+                // UndoReady blocks re-entry while an undo is in progress. It is reset to true
                 // at the end of every call, so it does not limit undos across calls.
-                if (test == true)
+                if (UndoReady == true)
                 {
-                    test = false;
+                    UndoReady = false;
                     // A block at the end of the list is left in place. In that case the return
                     // counter and the level manager are not touched, but rotation is still reset.
                     if (Engrenage[childrenM - 1].tag != "Block") {
@@ -910,7 +910,7 @@ public class ManagerEngrenage : MonoBehaviour
                 }
                 
             }
-            test = true;
+            UndoReady = true;
            
         }
     }

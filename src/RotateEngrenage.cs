@@ -113,8 +113,8 @@ public class RotateEngrenage : MonoBehaviour
 
 
 
-        // Spreads motion only once, because ExplosionDamage clears this flag. Both children of a
-        // double are still checked, since the flag is read before either call.
+        // Spreads motion only once, because StartTouchingGears clears this flag. Both children of
+        // a double are still checked, since the flag is read before either call.
         if (ActiveBoolRotate)
         {
 
@@ -124,19 +124,19 @@ public class RotateEngrenage : MonoBehaviour
 
                 if (SingleDouble)
                 {
-                    ExplosionDamage(gameObject.transform.position, 0.5f);
+                    StartTouchingGears(gameObject.transform.position, 0.5f);
                 }
                 else if (Mix)
                 {
                     // For mixed gears, child 0 is probed with the small radius 0.5 and child 1
                     // with the large radius 1.5.
-                    ExplosionDamage(gameObject.transform.GetChild(0).position, 0.5f);
-                    ExplosionDamage(gameObject.transform.GetChild(1).position, 1.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(0).position, 0.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(1).position, 1.5f);
                 }
                 else
                 {
-                    ExplosionDamage(gameObject.transform.GetChild(0).position, 0.5f);
-                    ExplosionDamage(gameObject.transform.GetChild(1).position, 0.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(0).position, 0.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(1).position, 0.5f);
                 }
 
 
@@ -145,17 +145,17 @@ public class RotateEngrenage : MonoBehaviour
             {
                 if (SingleDouble)
                 {
-                    ExplosionDamage(gameObject.transform.position, 1.5f);
+                    StartTouchingGears(gameObject.transform.position, 1.5f);
                 }
                 else if (Mix)
                 {
-                    ExplosionDamage(gameObject.transform.GetChild(0).position, 0.5f);
-                    ExplosionDamage(gameObject.transform.GetChild(1).position, 1.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(0).position, 0.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(1).position, 1.5f);
                 }
                 else
                 {
-                    ExplosionDamage(gameObject.transform.GetChild(0).position, 1.5f);
-                    ExplosionDamage(gameObject.transform.GetChild(1).position, 1.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(0).position, 1.5f);
+                    StartTouchingGears(gameObject.transform.GetChild(1).position, 1.5f);
                 }
 
             }
@@ -170,7 +170,7 @@ public class RotateEngrenage : MonoBehaviour
 
 
 
-    void ExplosionDamage(Vector3 center, float radius)
+    void StartTouchingGears(Vector3 center, float radius)
     {
 
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShaderPositionMouse : MonoBehaviour {
 
-	Material test;
+	Material material;
 
 	private Vector3 mouseInScreen;
 
@@ -11,7 +11,7 @@ public class ShaderPositionMouse : MonoBehaviour {
 	
 		// .material gives this renderer its own copy, so other objects sharing the material are
 		// unaffected.
-		test = transform.GetComponent<Renderer> ().material;
+		material = transform.GetComponent<Renderer> ().material;
 	}
 	
 	// Update is called once per frame
@@ -19,8 +19,8 @@ public class ShaderPositionMouse : MonoBehaviour {
 
 		Vector3 mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 
-		test.SetFloat ("_MouseX", mousePos.x);
-		test.SetFloat ("_MouseY", mousePos.y);
+		material.SetFloat ("_MouseX", mousePos.x);
+		material.SetFloat ("_MouseY", mousePos.y);
 
 	
 	}
