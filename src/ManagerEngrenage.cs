@@ -56,43 +56,37 @@ public class ManagerEngrenage : MonoBehaviour
     private float help;
 
     /// <summary>
-    /// The parameter is overwritten, so callers get the current small-gear count no matter what
-    /// they pass. The five methods below follow the same pattern for the other types.
+    /// The parameter is ignored, so callers get the current small-gear count no matter what they
+    /// pass. The five methods below follow the same pattern for the other types.
     /// </summary>
     public float Mnbpe(float a)
     {
-        a = nbpe;
-        return a;
+        return nbpe;
     }
 
     public float Mnbge(float a)
     {
-        a = nbge;
-        return a;
+        return nbge;
     }
 
     public float Mnbdpe(float a)
     {
-        a = nbdpe;
-        return a;
+        return nbdpe;
     }
 
     public float Mnbdge(float a)
     {
-        a = nbdge;
-        return a;
+        return nbdge;
     }
 
     public float Mnbdgpe(float a)
     {
-        a = nbdgpe;
-        return a;
+        return nbdgpe;
     }
 
     public float Mnbdpge( float a)
     {
-        a = nbdpge;
-        return a;
+        return nbdpge;
     }
     // Start is called before the first frame update
     void Start()
@@ -960,8 +954,6 @@ public class ManagerEngrenage : MonoBehaviour
     /// </summary>
     public float NbReturnE( float NbE)
     {
-        NbE = ReturnUsed;
-
-        return NbE;
+        return ReturnUsed;
     }
 }

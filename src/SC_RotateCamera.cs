@@ -8,15 +8,6 @@ public class SC_RotateCamera : MonoBehaviour
 {
     public bool side;
 
-    private AudioSource buttonSound;
-    private AudioSource cancelSound;
-    private AudioSource resetSound;
-    private AudioSource wheelSound;
-    private AudioSource impossibleWallSound;
-    private AudioSource impossibleWheelSound;
-    private AudioSource objectiveSound;
-    private AudioSource lvlCompleteSound;
-
     //You can adjust the rotation duration easily throug the editor with this variable
     public float tweenDuration = 1f;
 
@@ -75,49 +66,41 @@ public class SC_RotateCamera : MonoBehaviour
     {
         // Each call fetches the source from the manager again, so it always uses the manager's
         // current source.
-        buttonSound = SC_GameManager.instance.buttonSound;
-        buttonSound.Play();
+        SC_GameManager.instance.buttonSound.Play();
     }
     public void PlayCancelSound()
     {
-        cancelSound = SC_GameManager.instance.cancelSound;
-        cancelSound.Play();
+        SC_GameManager.instance.cancelSound.Play();
     }
 
     public void PlayResetSound()
     {
-        resetSound = SC_GameManager.instance.resetSound;
-        resetSound.Play();
+        SC_GameManager.instance.resetSound.Play();
     }
 
     public void PlayObjectiveSound()
     {
-        objectiveSound = SC_GameManager.instance.objectiveSound;
-        objectiveSound.Play();
+        SC_GameManager.instance.objectiveSound.Play();
     }
 
     public void PlayWheelSound()
     {
-        wheelSound = SC_GameManager.instance.wheelSound;
-        wheelSound.Play();
+        SC_GameManager.instance.wheelSound.Play();
     }
 
     public void PlayImpossibleWallSound()
     {
-        impossibleWallSound = SC_GameManager.instance.impossibleWallSound;
-        impossibleWallSound.Play();
+        SC_GameManager.instance.impossibleWallSound.Play();
     }
 
     public void PlayImpossibleWheelSound()
     {
-        impossibleWheelSound = SC_GameManager.instance.impossibleWheelSound;
-        impossibleWheelSound.Play();
+        SC_GameManager.instance.impossibleWheelSound.Play();
     }
 
     public void PlayLvlCompleteSound()
     {
-        lvlCompleteSound = SC_GameManager.instance.lvlCompleteSound;
-        lvlCompleteSound.Play();
+        SC_GameManager.instance.lvlCompleteSound.Play();
     }
 
 }

@@ -16,8 +16,7 @@ public class s_FXRotate : MonoBehaviour
 
         // Multiplying on the right turns about the local z axis. Scaling by deltaTime keeps 180
         // degrees per second independent of frame rate.
-        Quaternion CurRot = transform.rotation * Quaternion.Euler(0.0f, 0.0f, RotSpeed * Time.deltaTime);
-        transform.rotation = CurRot;
+        transform.rotation = transform.rotation * Quaternion.Euler(0.0f, 0.0f, RotSpeed * Time.deltaTime);
 
         if (!GetComponent<ParticleSystem>().IsAlive())
         {
