@@ -3,10 +3,6 @@ using UnityEngine;
 [RequireComponent(typeof(Camera))]
 public class EnableCameraDepthInForward : MonoBehaviour {
 	
-    public EnableCameraDepthInForward()
-    {
-    }
-    
     // Use this for initialization
     void Start () {
         Set();

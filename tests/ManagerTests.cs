@@ -16,7 +16,7 @@ public class ManagerTests : LevelTest
         Assert.Same(first, Manager);
         Assert.True(first.gameObject);
 
-        GameObject second = (GameObject)Object.Instantiate(Scenes.GameManager);
+        GameObject second = Object.Instantiate(Scenes.GameManager);
         Engine.Frame();
         Assert.False(second);
         Assert.Same(first, Manager);
@@ -126,9 +126,9 @@ public class ManagerTests : LevelTest
     public void EffectsRemoveThemselvesOnceTheirParticlesDie()
     {
         Load(3);
-        GameObject good = (GameObject)Object.Instantiate(Scenes.GoodEngrFx);
-        GameObject bad = (GameObject)Object.Instantiate(Scenes.BadEngrFx);
-        GameObject looping = (GameObject)Object.Instantiate(Scenes.GoodEngrFx);
+        GameObject good = Object.Instantiate(Scenes.GoodEngrFx);
+        GameObject bad = Object.Instantiate(Scenes.BadEngrFx);
+        GameObject looping = Object.Instantiate(Scenes.GoodEngrFx);
         looping.GetComponent<ParticleSystem>().loop = true;
         Scenes.Frames(10);
         Assert.True(good);
