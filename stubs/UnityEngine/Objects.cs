@@ -17,11 +17,6 @@ namespace UnityEngine
             return (object)o != null && !o.destroyed;
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Engine.Copy(original, null, null);
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Engine.Copy(original, position, rotation);
